@@ -297,3 +297,21 @@ namespace NinjaTrader.NinjaScript.Indicators
 		#endregion
 	}
 }
+
+#region Generated factory methods
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator
+	{
+		public VELROZABollingerBand VELROZABollingerBand(double numStdDev, int period)
+		{
+			return VELROZABollingerBand(Input, numStdDev, period);
+		}
+
+		public VELROZABollingerBand VELROZABollingerBand(ISeries<double> input, double numStdDev, int period)
+		{
+			return CacheIndicator(new VELROZABollingerBand() { NumStdDev = numStdDev, Period = period }, input);
+		}
+	}
+}
+#endregion

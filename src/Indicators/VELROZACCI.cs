@@ -145,3 +145,21 @@ namespace NinjaTrader.NinjaScript.Indicators
 		#endregion
 	}
 }
+
+#region Generated factory methods
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator
+	{
+		public VELROZACCI VELROZACCI(int period)
+		{
+			return VELROZACCI(Input, period);
+		}
+
+		public VELROZACCI VELROZACCI(ISeries<double> input, int period)
+		{
+			return CacheIndicator(new VELROZACCI() { Period = period }, input);
+		}
+	}
+}
+#endregion

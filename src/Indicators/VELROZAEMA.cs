@@ -138,3 +138,21 @@ namespace NinjaTrader.NinjaScript.Indicators
 		#endregion
 	}
 }
+
+#region Generated factory methods
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator
+	{
+		public VELROZAEMA VELROZAEMA(int period)
+		{
+			return VELROZAEMA(Input, period);
+		}
+
+		public VELROZAEMA VELROZAEMA(ISeries<double> input, int period)
+		{
+			return CacheIndicator(new VELROZAEMA() { Period = period }, input);
+		}
+	}
+}
+#endregion

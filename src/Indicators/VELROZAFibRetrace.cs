@@ -350,4 +350,33 @@ namespace NinjaTrader.NinjaScript.Indicators
             public eRetraceType eRetraceTypeSelected{ get; set;}
             #endregion
         }
+
+    /// <summary>
+    /// Retracement level picked by eRetraceTypeSelected: 38.2, 50, 61.8 or 78.6 percent.
+    /// </summary>
+    public enum eRetraceType
+    {
+        ZigZag,
+        Fifty,
+        SixtyOneEight,
+        SeventyEightSix
+    }
 }
+
+#region Generated factory methods
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator
+	{
+		public VELROZAFibRetrace VELROZAFibRetrace(bool useColorBars, bool showArrows, System.Windows.Media.Brush fibuUpColor, System.Windows.Media.Brush fibDownColor, int lineWidth, eRetraceType eRetraceTypeSelected)
+		{
+			return VELROZAFibRetrace(Input, useColorBars, showArrows, fibuUpColor, fibDownColor, lineWidth, eRetraceTypeSelected);
+		}
+
+		public VELROZAFibRetrace VELROZAFibRetrace(ISeries<double> input, bool useColorBars, bool showArrows, System.Windows.Media.Brush fibuUpColor, System.Windows.Media.Brush fibDownColor, int lineWidth, eRetraceType eRetraceTypeSelected)
+		{
+			return CacheIndicator(new VELROZAFibRetrace() { UseColorBars = useColorBars, ShowArrows = showArrows, FibuUpColor = fibuUpColor, FibDownColor = fibDownColor, LineWidth = lineWidth, eRetraceTypeSelected = eRetraceTypeSelected }, input);
+		}
+	}
+}
+#endregion

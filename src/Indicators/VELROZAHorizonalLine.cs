@@ -150,3 +150,21 @@ namespace NinjaTrader.NinjaScript.Indicators
         }
     }
 }
+
+#region Generated factory methods
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator
+	{
+		public VELROZAHorizonalLine VELROZAHorizonalLine()
+		{
+			return VELROZAHorizonalLine(Input);
+		}
+
+		public VELROZAHorizonalLine VELROZAHorizonalLine(ISeries<double> input)
+		{
+			return CacheIndicator(new VELROZAHorizonalLine(), input);
+		}
+	}
+}
+#endregion

@@ -121,3 +121,21 @@ namespace NinjaTrader.NinjaScript.Indicators
 		#endregion
 	}
 }
+
+#region Generated factory methods
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator
+	{
+		public VELROZASMA VELROZASMA(int period)
+		{
+			return VELROZASMA(Input, period);
+		}
+
+		public VELROZASMA VELROZASMA(ISeries<double> input, int period)
+		{
+			return CacheIndicator(new VELROZASMA() { Period = period }, input);
+		}
+	}
+}
+#endregion

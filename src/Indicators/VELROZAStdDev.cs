@@ -146,3 +146,21 @@ namespace NinjaTrader.NinjaScript.Indicators
 		#endregion
 	}
 }
+
+#region Generated factory methods
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator
+	{
+		public VELROZAStdDev VELROZAStdDev(int period)
+		{
+			return VELROZAStdDev(Input, period);
+		}
+
+		public VELROZAStdDev VELROZAStdDev(ISeries<double> input, int period)
+		{
+			return CacheIndicator(new VELROZAStdDev() { Period = period }, input);
+		}
+	}
+}
+#endregion

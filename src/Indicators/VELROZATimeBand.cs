@@ -295,3 +295,21 @@ namespace NinjaTrader.NinjaScript.Indicators
 		#endregion
 	}
 }
+
+#region Generated factory methods
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator
+	{
+		public VELROZATimeBand VELROZATimeBand(Gui.DashStyleHelper upperLineLineStyle, Gui.DashStyleHelper lowerLineLineStyle)
+		{
+			return VELROZATimeBand(Input, upperLineLineStyle, lowerLineLineStyle);
+		}
+
+		public VELROZATimeBand VELROZATimeBand(ISeries<double> input, Gui.DashStyleHelper upperLineLineStyle, Gui.DashStyleHelper lowerLineLineStyle)
+		{
+			return CacheIndicator(new VELROZATimeBand() { UpperLineLineStyle = upperLineLineStyle, LowerLineLineStyle = lowerLineLineStyle }, input);
+		}
+	}
+}
+#endregion

@@ -123,3 +123,21 @@ namespace NinjaTrader.NinjaScript.Indicators
 		#endregion
 	}
 }
+
+#region Generated factory methods
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator
+	{
+		public VELROZATradePoint VELROZATradePoint()
+		{
+			return VELROZATradePoint(Input);
+		}
+
+		public VELROZATradePoint VELROZATradePoint(ISeries<double> input)
+		{
+			return CacheIndicator(new VELROZATradePoint(), input);
+		}
+	}
+}
+#endregion

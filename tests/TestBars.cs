@@ -1,0 +1,26 @@
+using System;
+using System.Linq;
+using NinjaTrader.Data;
+using NinjaTrader.NinjaScript;
+using Xunit;
+
+namespace VelrozaStudies.Tests
+{
+	/// <summary>Bars made for the tests: 5-minute bars from a Monday at 09:30.</summary>
+	internal static class TestBars
+	{
+		public static readonly DateTime Start = new DateTime(2026, 1, 5, 9, 30, 0);
+
+		/// <summary>Bars whose open and close are the given price, one point above and below.</summary>
+		public static Bars Closes(params double[] closes)
+		{
+			return new Bars(closes.Select((c, i) => new Bar(Start.AddMinutes(5 * i), c, c + 1, c - 1, c, 100)));
+		}
+
+		public static void Values(ISeries<double> series, params double[] expected)
+		{
+			for (int i = 0; i < expected.Length; i++)
+				Assert.True(Math.Abs(expected[i] - series.GetValueAt(i)) < 1e-9, $"bar {i}: expected {expected[i]}, got {series.GetValueAt(i)}");
+		}
+	}
+}
