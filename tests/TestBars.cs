@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Media;
 using NinjaTrader.Data;
 using NinjaTrader.NinjaScript;
 using Xunit;
@@ -15,6 +16,16 @@ namespace VelrozaStudies.Tests
 		public static Bars Closes(params double[] closes)
 		{
 			return new Bars(closes.Select((c, i) => new Bar(Start.AddMinutes(5 * i), c, c + 1, c - 1, c, 100)));
+		}
+
+		public static Bars Ohlc(params (double Open, double High, double Low, double Close)[] bars)
+		{
+			return new Bars(bars.Select((b, i) => new Bar(Start.AddMinutes(5 * i), b.Open, b.High, b.Low, b.Close, 100)));
+		}
+
+		public static Brush[] Brushes(Series<Brush> series, int count)
+		{
+			return Enumerable.Range(0, count).Select(series.GetValueAt).ToArray();
 		}
 
 		public static void Values(ISeries<double> series, params double[] expected)
