@@ -85,11 +85,6 @@ namespace NinjaTrader.NinjaScript.Indicators
             {
                 this.Name = "";
 
-                // Built on h and l, but those series are only filled in DataLoaded and never
-                // written in OnBarUpdate.
-                min = MIN(l, length);
-				max = MAX(h, length);
-								
                 Plots[0].Width = nLineWidth;
                 Plots[1].Width = nLineWidth;
 
@@ -119,16 +114,15 @@ namespace NinjaTrader.NinjaScript.Indicators
                 TrendSeries					  = new NinjaTrader.NinjaScript.Series<bool>(this, MaximumBarsLookBack.Infinite);
                 h = new Series<double>(this, MaximumBarsLookBack.Infinite);
                 l = new Series<double>(this, MaximumBarsLookBack.Infinite);
+                // Built on h and l, which OnBarUpdate writes each bar.
+                min = MIN(l, length);
+				max = MAX(h, length);
             }
 
       
         }
         protected override	void OnBarUpdate()
         {
-            // The checks below read index 1 (max[1], min[1], TrendSeries[1], FIBUP[1]), which
-            // needs a previous bar.
-            if(CurrentBar < 1) return;
-
             double high;
             double low;
             if(useHighLow)
@@ -139,6 +133,12 @@ namespace NinjaTrader.NinjaScript.Indicators
               high = Close[0];
               low = Close[0];
             }
+            h[0] = high;
+            l[0] = low;
+            // The checks below read index 1 (max[1], min[1], TrendSeries[1], FIBUP[1]), which
+            // needs a previous bar.
+            if(CurrentBar < 1) return;
+
             // Compared against the prior bar's extreme so the current bar's own high cannot block
             // its breakout.
             if(high > max[1])
