@@ -68,6 +68,8 @@ else
 }
 
 Host.Run(study, bars, chart);
+Console.WriteLine(study.GetType().Name + string.Concat(study.GetType().GetProperties().Where(p => p.IsDefined(typeof(NinjaScriptPropertyAttribute)))
+	.Select(p => $" {p.Name}={p.GetValue(study)}")));
 for (int i = 0; i < bars.Count; i++)
 {
 	Console.Write($"{bars[i].Time:yyyy-MM-dd HH:mm} close={bars[i].Close}");
