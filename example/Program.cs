@@ -1,7 +1,7 @@
 // Does the charting host's part: loads bars from a CSV file, creates a study (or a column and
 // one of its shortcuts) with the settings given, runs it through Host.Run and prints what it
 // produced.
-//   dotnet run --project example -- <Study> <bars.csv> [Setting=Value ...] [line=PRICE ...] [IsRemoveLastBarSupported=true]
+//   dotnet run --project example -- <Study> <bars.csv> [Setting=Value ...] [line=PRICE ...] [roll=yyyy-MM-dd ...] [IsRemoveLastBarSupported=true]
 //   dotnet run --project example -- column <Shortcut> <bars.csv> [argument ...]
 using System;
 using System.ComponentModel.DataAnnotations;
@@ -60,6 +60,8 @@ else
 			Console.WriteLine($"setting {setting}: refused, not Name=Value");
 		else if (pair[0] == "line")
 			chart.ChartObjects.Add(new HorizontalLine(double.Parse(pair[1]), new Stroke(Brushes.Blue, 2)));
+		else if (pair[0] == "roll")
+			bars.Instrument.RollDates.Add(DateTime.Parse(pair[1]));
 		else if (pair[0] == "IsRemoveLastBarSupported")
 			bars.BarsType.IsRemoveLastBarSupported = bool.Parse(pair[1]);
 		else
@@ -84,6 +86,10 @@ foreach (string sound in chart.Sounds)
 	Console.WriteLine("sound " + sound);
 foreach (var rendered in chart.RenderTarget.Rendered)
 	Console.WriteLine("render " + rendered);
+foreach (string prompt in chart.Prompts)
+	Console.WriteLine("prompt " + prompt);
+if (chart.ToolbarText != null)
+	Console.WriteLine("toolbar " + chart.ToolbarText);
 return 0;
 
 static string Named(Brush brush) { return brush == null ? "" : " " + brush; }
@@ -103,7 +109,13 @@ static void Apply(Indicator study, string name, string text)
 		Console.WriteLine($"setting {name}: refused, {study.GetType().Name} has no such setting");
 		return;
 	}
-	object value = Parse(text, property.PropertyType);
+	object value;
+	try { value = Parse(text, property.PropertyType); }
+	catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+	{
+		Console.WriteLine($"setting {name}={text}: refused, not a {property.PropertyType.Name}");
+		return;
+	}
 	RangeAttribute range = property.GetCustomAttribute<RangeAttribute>();
 	if (range != null && !range.IsValid(value))
 		Console.WriteLine($"setting {name}={text}: refused, outside {range.Minimum} to {range.Maximum}");

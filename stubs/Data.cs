@@ -10,6 +10,8 @@ namespace NinjaTrader.Cbi
 	public class Instrument
 	{
 		public double TickSize { get; set; } = 0.25;
+		/// <summary>The dates the instrument's contract rolls to the next one.</summary>
+		public List<DateTime> RollDates { get; } = new List<DateTime>();
 	}
 }
 
@@ -62,6 +64,11 @@ namespace NinjaTrader.Data
 		{
 			int index = bars.FindIndex(b => b.Time >= time);
 			return index < 0 ? Count - 1 : index;
+		}
+
+		public bool IsFirstBarOfSession
+		{
+			get { return CurrentBar == 0 || bars[CurrentBar - 1].Time.Date != bars[CurrentBar].Time.Date; }
 		}
 
 		public bool IsLastBarOfSession

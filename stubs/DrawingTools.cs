@@ -2,7 +2,6 @@
 // again replaces its object), the user's horizontal lines, and price levels.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Media;
 using NinjaTrader.Gui;
 using NinjaTrader.Gui.NinjaScript;
@@ -25,6 +24,7 @@ namespace NinjaTrader.NinjaScript.DrawingTools
 	public class ArrowUp : DrawingTool { }
 	public class ArrowDown : DrawingTool { }
 	public class Line : DrawingTool { }
+	public class VerticalLine : DrawingTool { }
 
 	public class Rectangle : DrawingTool
 	{
@@ -72,6 +72,11 @@ namespace NinjaTrader.NinjaScript.DrawingTools
 		public static Rectangle Rectangle(NinjaScriptBase owner, string tag, bool isAutoScale, DateTime startTime, double startY, DateTime endTime, double endY, Brush brush, Brush areaBrush, int areaOpacity)
 		{
 			return Put(owner, new Rectangle { Tag = tag, Stroke = new Stroke(brush, 1), AreaBrush = areaBrush, AreaOpacity = areaOpacity }, startTime, startY, endTime, endY);
+		}
+
+		public static VerticalLine VerticalLine(NinjaScriptBase owner, string tag, DateTime time, Brush brush, DashStyleHelper dashStyle, int width)
+		{
+			return Put(owner, new VerticalLine { Tag = tag, Stroke = new Stroke(brush, dashStyle, width) }, time, 0);
 		}
 
 		private static DateTime BarTime(NinjaScriptBase owner, int barsAgo) { return owner.Bars.Time[barsAgo]; }

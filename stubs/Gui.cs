@@ -93,7 +93,8 @@ namespace NinjaTrader.Gui.Chart
 
 	/// <summary>
 	/// The chart: its objects (drawings by tag and the user's lines), its panel and renderer, and
-	/// what the host was asked to do for the scripts on it (sounds played).
+	/// what the host was asked to do for the scripts on it: sounds played, prompts shown to the user
+	/// and the text on the chart's toolbar.
 	/// </summary>
 	public class ChartControl
 	{
@@ -102,6 +103,8 @@ namespace NinjaTrader.Gui.Chart
 		public ChartPanel ChartPanel { get; } = new ChartPanel();
 		public SharpDX.Direct2D1.RenderTarget RenderTarget { get; } = new SharpDX.Direct2D1.RenderTarget();
 		public List<string> Sounds { get; } = new List<string>();
+		public List<string> Prompts { get; } = new List<string>();
+		public string ToolbarText { get; set; }
 	}
 }
 

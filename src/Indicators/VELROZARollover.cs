@@ -2,15 +2,18 @@
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
+using System.Linq;
 using System.Windows.Media;
 using System.Xml.Serialization;
 using NinjaTrader.Gui;
+using NinjaTrader.NinjaScript.DrawingTools;
 #endregion
 
 namespace NinjaTrader.NinjaScript.Indicators
 {
 	/// <summary>
-	/// Marks the instrument's contract rolls on the chart.
+	/// Marks the instrument's contract rolls on the chart: a vertical line at the first bar on or
+	/// after each roll date and, unless HideUntilRoll, one ahead at the next roll's date.
 	/// </summary>
 	public class VELROZARollover : Indicator
 	{
@@ -28,6 +31,40 @@ namespace NinjaTrader.NinjaScript.Indicators
 				RollMarkerStroke					= new Stroke(Brushes.Red, DashStyleHelper.Dash, 2);
 				OnToolbar							= true;
 			}
+		}
+
+		protected override void OnBarUpdate()
+		{
+			bool newest = CurrentBar == Bars.Count - 1;
+			foreach (DateTime roll in Instrument.RollDates)
+			{
+				// A roll before the first bar's day is not on the chart.
+				if (Time[0] >= roll && (CurrentBar > 0 ? Time[1] < roll : Time[0].Date == roll.Date))
+				{
+					Mark(roll, Time[0]);
+					if (Prompt && newest)
+						ChartControl.Prompts.Add("The contract rolled on " + roll.ToString("yyyy-MM-dd") + ": roll to the next contract.");
+				}
+			}
+			if (!newest)
+				return;
+
+			// Only the newest bar looks ahead, to the next roll after it.
+			DateTime[] ahead = Instrument.RollDates.Where(d => d > Time[0]).OrderBy(d => d).ToArray();
+			if (ahead.Length == 0)
+				return;
+			if (!HideUntilRoll)
+				Mark(ahead[0], ahead[0]);
+			if (OnToolbar)
+				ChartControl.ToolbarText = (ahead[0].Date - Time[0].Date).Days + " days to roll";
+		}
+
+		/// <summary>
+		/// Tagged with the roll date, so each roll has one line.
+		/// </summary>
+		private void Mark(DateTime roll, DateTime time)
+		{
+			Draw.VerticalLine(this, roll.ToString("yyyy-MM-dd"), time, RollMarkerStroke.Brush, RollMarkerStroke.DashStyleHelper, RollMarkerStroke.Width);
 		}
 
 		#region Properties

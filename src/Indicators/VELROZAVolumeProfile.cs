@@ -1,6 +1,8 @@
 #region Using declarations
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using System.Linq;
 using System.Windows.Media;
 #endregion
 
@@ -23,10 +25,20 @@ public static class _dValueEnums
 namespace NinjaTrader.NinjaScript.Indicators
 {
 	/// <summary>
-	/// Session volume profile: point of control and value area of each session.
+	/// Session volume profile: each bar adds to its session's profile at prices rounded to the tick
+	/// size, and the point of control and value area of the profile so far are plotted. A session
+	/// starts at the first bar at or after OpenTime each day and lasts SessionLengthHours, or is
+	/// the bars' own session with UseSessTemplate.
 	/// </summary>
 	public class VELROZAVolumeProfile : Indicator
 	{
+		/// <summary>
+		/// Volume or count held at each price of the session, by price in ticks.
+		/// </summary>
+		private SortedDictionary<long, double> profile;
+		private DateTime sessionStart;
+		private DateTime sessionEnd;
+
 		protected override void OnStateChange()
 		{
 			if (State == State.SetDefaults)
@@ -59,7 +71,69 @@ namespace NinjaTrader.NinjaScript.Indicators
 				UseSessTemplate = false;
 				VACalcType = 0;
 				ZOrderPutBehind = true;
+				AddPlot(Brushes.Goldenrod, "POC");
+				AddPlot(Brushes.SteelBlue, "ValueAreaHigh");
+				AddPlot(Brushes.SteelBlue, "ValueAreaLow");
 			}
+		}
+
+		protected override void OnBarUpdate()
+		{
+			DateTime time = Time[0];
+			if (!InclWeekendVol && (time.DayOfWeek == DayOfWeek.Saturday || time.DayOfWeek == DayOfWeek.Sunday))
+				return;
+			DateTime open = time.Date + OpenTime;
+			if (UseSessTemplate ? Bars.IsFirstBarOfSession : time >= open && sessionStart < open)
+			{
+				sessionStart = UseSessTemplate ? time : open;
+				sessionEnd = UseSessTemplate ? DateTime.MaxValue : open.AddHours(SessionLengthHours);
+				profile = new SortedDictionary<long, double>();
+			}
+			// Bars before the first session or after a session's end belong to none.
+			if (profile == null || time >= sessionEnd)
+				return;
+
+			if (ProfileType == _dValueEnums.dValueAreaTypes.VOC)
+				Add(Ticks(Close[0]), Volume[0]);
+			else
+				for (long price = Ticks(Low[0]); price <= Ticks(High[0]); price++)
+					Add(price, 1);
+
+			if (ShowDailyPlots)
+				PlotValueArea();
+		}
+
+		private long Ticks(double price)
+		{
+			return (long)Math.Round(price / TickSize);
+		}
+
+		private void Add(long price, double amount)
+		{
+			profile[price] = profile.TryGetValue(price, out double held) ? held + amount : amount;
+		}
+
+		/// <summary>
+		/// The point of control is the price holding the most (the lowest such price). The value
+		/// area grows from it one price at a time, taking the side whose next price holds more (the
+		/// upper side on a tie), until it holds PctOfVolumeInVA of the session's total.
+		/// </summary>
+		private void PlotValueArea()
+		{
+			long[] prices = profile.Keys.ToArray();
+			double[] held = profile.Values.ToArray();
+			int poc = Array.IndexOf(held, held.Max());
+			int low = poc, high = poc;
+			double inArea = held[poc], total = held.Sum();
+			while (inArea < PctOfVolumeInVA * total && (low > 0 || high < prices.Length - 1))
+			{
+				double above = high < prices.Length - 1 ? held[high + 1] : -1;
+				double below = low > 0 ? held[low - 1] : -1;
+				inArea += above >= below ? held[++high] : held[--low];
+			}
+			Values[0][0] = prices[poc] * TickSize;
+			Values[1][0] = prices[high] * TickSize;
+			Values[2][0] = prices[low] * TickSize;
 		}
 
 		#region Properties
