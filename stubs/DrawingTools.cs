@@ -46,9 +46,7 @@ namespace NinjaTrader.NinjaScript.DrawingTools
 	/// <summary>A level of a drawing tool, at Value percent of the tool's price range.</summary>
 	public class PriceLevel
 	{
-		public string Name { get; set; }
 		public double Value { get; set; }
-		public Stroke Stroke { get; set; }
 		public double GetPrice(double startPrice, double totalPriceRange) { return startPrice + totalPriceRange * Value / 100; }
 	}
 

@@ -75,9 +75,8 @@ namespace SharpDX.DirectWrite
 	{
 		public TextFormat(Factory factory, string fontFamilyName, FontWeight weight, FontStyle style, float fontSize)
 		{
-			FontFamilyName = fontFamilyName; FontWeight = weight; FontSize = fontSize;
+			FontWeight = weight; FontSize = fontSize;
 		}
-		public string FontFamilyName { get; }
 		public FontWeight FontWeight { get; }
 		public float FontSize { get; }
 		public void Dispose() { }
