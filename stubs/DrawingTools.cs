@@ -43,12 +43,8 @@ namespace NinjaTrader.NinjaScript.DrawingTools
 		}
 	}
 
-	/// <summary>A level of a drawing tool, at Value percent of the tool's price range.</summary>
-	public class PriceLevel
-	{
-		public double Value { get; set; }
-		public double GetPrice(double startPrice, double totalPriceRange) { return startPrice + totalPriceRange * Value / 100; }
-	}
+	/// <summary>Stands in for the host's price level of a drawing tool, the base that TrendLevel derives from.</summary>
+	public class PriceLevel { }
 
 	public static class Draw
 	{

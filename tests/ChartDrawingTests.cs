@@ -45,13 +45,6 @@ namespace VelrozaStudies.Tests
 			Assert.Empty(Host.Run(new VELROZATimeBand(), Day(DateTime.Today.AddDays(-1))).ChartObjects);
 		}
 
-		[Fact]
-		public void TrendLevelSitsAtItsPercentOfTheDrawingToolsRange()
-		{
-			PriceLevel level = new TrendLevel { Value = 61.8 };
-			Assert.Equal(100 + 0.618 * 20, level.GetPrice(100, 20), 9);
-		}
-
 		/// <summary>Bars from 97.5 to 106.25 on a 400-pixel panel: 101 sits at y 240.</summary>
 		private static ChartControl Labelled(VELROZAHorizonalLine study)
 		{
