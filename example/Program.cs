@@ -38,9 +38,18 @@ if (args[0] == "column")
 		Console.Error.WriteLine($"the column has no shortcut {args[1]} with {values.Length} arguments");
 		return 1;
 	}
+	ParameterInfo[] parameters = shortcut.GetParameters();
+	var arguments = new object[values.Length];
+	for (int i = 0; i < values.Length; i++)
+		try { arguments[i] = Parse(values[i], parameters[i].ParameterType); }
+		catch (Exception e) when (Unparsable(e))
+		{
+			Console.Error.WriteLine($"argument {values[i]}: refused, {parameters[i].Name} is a {parameters[i].ParameterType.Name}");
+			return 1;
+		}
 	var column = new MarketAnalyzerColumn();
 	Host.Run(column, bars, chart);
-	study = (Indicator)shortcut.Invoke(column, shortcut.GetParameters().Select((p, i) => Parse(values[i], p.ParameterType)).ToArray());
+	study = (Indicator)shortcut.Invoke(column, arguments);
 }
 else
 {
@@ -111,7 +120,7 @@ static void Apply(Indicator study, string name, string text)
 	}
 	object value;
 	try { value = Parse(text, property.PropertyType); }
-	catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+	catch (Exception e) when (Unparsable(e))
 	{
 		Console.WriteLine($"setting {name}={text}: refused, not a {property.PropertyType.Name}");
 		return;
@@ -120,7 +129,16 @@ static void Apply(Indicator study, string name, string text)
 	if (range != null && !range.IsValid(value))
 		Console.WriteLine($"setting {name}={text}: refused, outside {range.Minimum} to {range.Maximum}");
 	else
-		property.SetValue(study, value);
+		try { property.SetValue(study, value); }
+		catch (TargetInvocationException e) when (Unparsable(e.InnerException))
+		{
+			Console.WriteLine($"setting {name}={text}: refused, {e.InnerException.Message}");
+		}
+}
+
+static bool Unparsable(Exception e)
+{
+	return e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is OverflowException;
 }
 
 // Brushes by name or #AARRGGBB, strokes as Brush:DashStyle:Width.
