@@ -36,13 +36,17 @@ namespace VelrozaStudies.Tests
 		}
 
 		[Fact]
-		public void TimeBandRunsPastMidnightWhenTheEndIsBeforeTheStartAndDrawsNothingOnOtherDays()
+		public void TimeBandRunsPastMidnightWhenTheEndIsBeforeTheStartAndDrawsOnEachBarsOwnDay()
 		{
-			var band = new VELROZATimeBand { dMarketOpen = new DateTime(2017, 1, 1, 10, 0, 0), dMarketClose = new DateTime(2017, 1, 1, 2, 0, 0) };
-			var line = Host.Run(band, Day(DateTime.Today)).ChartObjects.Cast<DrawingTool>().First(d => d.Tag == "UpperLine");
-			Assert.Equal(new[] { new ChartAnchor(DateTime.Today.AddHours(10), 101), new ChartAnchor(DateTime.Today.AddDays(1).AddHours(2), 101) }, line.Anchors);
+			DateTime day = new DateTime(2026, 3, 2);
+			Func<VELROZATimeBand> overnight = () => new VELROZATimeBand { dMarketOpen = new DateTime(2017, 1, 1, 10, 0, 0), dMarketClose = new DateTime(2017, 1, 1, 2, 0, 0) };
+			var line = Host.Run(overnight(), Day(day)).ChartObjects.Cast<DrawingTool>().First(d => d.Tag == "UpperLine");
+			Assert.Equal(new[] { new ChartAnchor(day.AddHours(10), 101), new ChartAnchor(day.AddDays(1).AddHours(2), 101) }, line.Anchors);
 
-			Assert.Empty(Host.Run(new VELROZATimeBand(), Day(DateTime.Today.AddDays(-1))).ChartObjects);
+			// Bars after midnight still belong to the window that opened the day before.
+			var afterMidnight = new Bars(Enumerable.Range(0, 4).Select(i => new Bar(day.AddDays(1).AddMinutes(30 * i), 105, 106, 104, 105, 100)));
+			line = Host.Run(overnight(), afterMidnight).ChartObjects.Cast<DrawingTool>().First(d => d.Tag == "UpperLine");
+			Assert.Equal(new[] { new ChartAnchor(day.AddHours(10), 105), new ChartAnchor(day.AddDays(1).AddHours(2), 105) }, line.Anchors);
 		}
 
 		/// <summary>Bars from 97.5 to 106.25 on a 400-pixel panel: 101 sits at y 240.</summary>
@@ -61,11 +65,12 @@ namespace VelrozaStudies.Tests
 			var rendered = Labelled(new VELROZAHorizonalLine()).RenderTarget.Rendered;
 
 			Assert.Equal(2, rendered.Count);
-			// Size 10 points is 13 pixels; the six characters measure 39 wide, right-aligned on 800.
-			var box = new SharpDX.RectangleF(761, 240 - 13 - 2, 39, 13);
+			// Size 10 points is 13 1/3 pixels; the six characters measure 40 wide, right-aligned on 800.
+			float px = (float)(10 * 96.0 / 72);
+			var box = new SharpDX.RectangleF(800 - 3 * px, 240 - (px + 2), 3 * px, px);
 			Assert.Equal(("FillRectangle", box, new SharpDX.Color4(1, 1, 1, 180 / 255f)), (rendered[0].What, rendered[0].Rect, rendered[0].Color));
 			Assert.Equal(("101.00", box, new SharpDX.Color4(0, 0, 1, 1)), (rendered[1].Text, rendered[1].Rect, rendered[1].Color));
-			Assert.Equal((13f, SharpDX.DirectWrite.FontWeight.Bold), (rendered[1].Format.FontSize, rendered[1].Format.FontWeight));
+			Assert.Equal((px, SharpDX.DirectWrite.FontWeight.Bold), (rendered[1].Format.FontSize, rendered[1].Format.FontWeight));
 		}
 
 		[Fact]
@@ -73,7 +78,8 @@ namespace VelrozaStudies.Tests
 		{
 			var rendered = Labelled(new VELROZAHorizonalLine { Side = VELROZAHorizonalLine.SideEnum.Left, Position = VELROZAHorizonalLine.PositionEnum.Below, Bold = false }).RenderTarget.Rendered;
 
-			Assert.Equal(new SharpDX.RectangleF(0, 240 + 2, 39, 13), rendered[1].Rect);
+			float px = (float)(10 * 96.0 / 72);
+			Assert.Equal(new SharpDX.RectangleF(0, 240 + 2, 3 * px, px), rendered[1].Rect);
 			Assert.Equal(SharpDX.DirectWrite.FontWeight.Normal, rendered[1].Format.FontWeight);
 		}
 	}

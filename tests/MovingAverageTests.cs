@@ -31,12 +31,12 @@ namespace VelrozaStudies.Tests
 		}
 
 		[Fact]
-		public void EmaSkipsBarZeroAndColoursAFlatOrFallingEmaDown()
+		public void EmaIsSeededWithBarZerosInputAndColoursAFlatOrFallingEmaDown()
 		{
 			var ema = new VELROZAEMA { Period = 3 };
 			Host.Run(ema, TestBars.Closes(10, 10, 12, 11, 10));
 
-			Assert.False(ema.Value.IsValidDataPointAt(0));
+			Assert.True(ema.Value.IsValidDataPointAt(0));
 			TestBars.Values(ema.Value, 10, 10, 11, 11, 10.5);
 			Assert.Equal(new[] { null, Red, Green, Red, Red }, TestBars.Brushes(ema.PlotBrushes[0], 5));
 		}

@@ -50,14 +50,13 @@ namespace NinjaTrader.NinjaScript.Indicators
 
 		protected override void OnBarUpdate()
 		{
-			// Bar 0 is skipped, so the CurrentBar == 0 branch below is never taken and Value[1]
-			// always exists when it is read.
+			// Each value blends the new input with the previous EMA using the weights set in
+			// Configure; bar 0 is seeded with its input.
+			Value[0]	= CurrentBar == 0 ? Input[0] : Input[0] * constant1 + constant2*Value[1];
+			// Bar 0 has no previous EMA to compare with, so it takes no colour.
 			if (CurrentBar < 1)
 				return;
 
-			// Each value blends the new input with the previous EMA using the weights set in
-			// Configure.
-			Value[0]	= CurrentBar == 0 ? Input[0] : Input[0] * constant1 + constant2*Value[1];
 			// A flat EMA gets the downtrend colour, since only a strict rise counts as uptrend.
 			if (Value[0] > Value[1])
 					{

@@ -77,7 +77,7 @@ namespace NinjaTrader.NinjaScript.Indicators
                     using (SharpDX.DirectWrite.TextFormat dwTextFormat = new SharpDX.DirectWrite.TextFormat(
                         dwFactory, "Arial",
                         Bold ? SharpDX.DirectWrite.FontWeight.Bold : SharpDX.DirectWrite.FontWeight.Normal,
-                        SharpDX.DirectWrite.FontStyle.Normal, (float)(Size * 96 / 72)))
+                        SharpDX.DirectWrite.FontStyle.Normal, (float)(Size * 96.0 / 72)))
                     {
                         // A horizontal line has one anchor; its price is the label text.
                         string val = line.Anchors.First().Price.ToString(FormatString);

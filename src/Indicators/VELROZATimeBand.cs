@@ -51,7 +51,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 				IsAutoScale     = false;
 				IsSuspendedWhileInactive    = true;
 				// Only the hour, minute and second of these defaults are used;
-				// setMarketOpenCloseTimes replaces the date part with today's date.
+				// setMarketOpenCloseTimes replaces the date part with the bar's date.
 				dMarketOpen			= new DateTime(2017, 1, 1, 9, 30, 0);
 				dMarketClose		= new DateTime(2017,1,1,16,00,0);
 			}
@@ -86,7 +86,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 				bTimeDrawn = false;
 			}
 			
-			// Rebuilds the start and end times for today whenever the flag is false.
+			// Rebuilds the start and end times for the bar's day whenever the flag is false.
 			if ( !bMarketTimesUpdated ) {
 				setMarketOpenCloseTimes();
 			}
@@ -123,8 +123,8 @@ namespace NinjaTrader.NinjaScript.Indicators
 		}
 
 		/// <summary>
-		/// Moves the user's start and end clock times onto today's date from the local machine
-		/// clock.
+		/// Moves the user's start and end clock times onto the date of the bar being processed,
+		/// or the day before for a bar after midnight in a window that runs past midnight.
 		/// </summary>
 		public void setMarketOpenCloseTimes() {
 			
@@ -132,15 +132,18 @@ namespace NinjaTrader.NinjaScript.Indicators
 			double iMarketClose = 0;
 			
 			DateTime dTime;
+			DateTime dDay = Time[0].Date;
+			if ( dMarketOpen.TimeOfDay > dMarketClose.TimeOfDay && Time[0].TimeOfDay <= dMarketClose.TimeOfDay )
+				dDay = dDay.AddDays(-1);
 			
 			//Market Open
-			dTime = new DateTime (DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day,
+			dTime = new DateTime (dDay.Year, dDay.Month, dDay.Day,
 			                            dMarketOpen.Hour, dMarketOpen.Minute, dMarketOpen.Second);
 			dMarketOpen = dTime;
 			
 			iMarketOpen = dMarketOpen.ToOADate();
 				
-			dTime = new DateTime (DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day,
+			dTime = new DateTime (dDay.Year, dDay.Month, dDay.Day,
 			                           dMarketClose.Hour, dMarketClose.Minute, dMarketClose.Second);
 			dMarketClose = dTime;
 			
@@ -155,7 +158,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 		
 		#region Start Time
 		/// <summary>
-		/// The date part of this value is replaced with today's date before any drawing.
+		/// The date part of this value is replaced with the bar's date before any drawing.
 		/// </summary>
 		[PropertyEditor("NinjaTrader.Gui.Tools.TimeEditorKey")]
 		[Display(ResourceType = typeof(Custom.Resource), Name = "Start Time", GroupName = "Start Time", Order = 2)]
