@@ -49,6 +49,9 @@ namespace VelrozaStudies.Tests
 			Assert.Equal(new[] { new ChartAnchor(day.AddHours(10), 105), new ChartAnchor(day.AddDays(1).AddHours(2), 105) }, line.Anchors);
 		}
 
+		/// <summary>The default label size of 10 points in pixels, 13 1/3.</summary>
+		private static readonly float LabelPixels = (float)(10 * 96.0 / 72);
+
 		/// <summary>Bars from 97.5 to 106.25 on a 400-pixel panel: 101 sits at y 240.</summary>
 		private static ChartControl Labelled(VELROZAHorizonalLine study)
 		{
@@ -65,8 +68,8 @@ namespace VelrozaStudies.Tests
 			var rendered = Labelled(new VELROZAHorizonalLine()).RenderTarget.Rendered;
 
 			Assert.Equal(2, rendered.Count);
-			// Size 10 points is 13 1/3 pixels; the six characters measure 40 wide, right-aligned on 800.
-			float px = (float)(10 * 96.0 / 72);
+			// The six characters measure 40 wide, right-aligned on 800.
+			float px = LabelPixels;
 			var box = new SharpDX.RectangleF(800 - 3 * px, 240 - (px + 2), 3 * px, px);
 			Assert.Equal(("FillRectangle", box, new SharpDX.Color4(1, 1, 1, 180 / 255f)), (rendered[0].What, rendered[0].Rect, rendered[0].Color));
 			Assert.Equal(("101.00", box, new SharpDX.Color4(0, 0, 1, 1)), (rendered[1].Text, rendered[1].Rect, rendered[1].Color));
@@ -78,7 +81,7 @@ namespace VelrozaStudies.Tests
 		{
 			var rendered = Labelled(new VELROZAHorizonalLine { Side = VELROZAHorizonalLine.SideEnum.Left, Position = VELROZAHorizonalLine.PositionEnum.Below, Bold = false }).RenderTarget.Rendered;
 
-			float px = (float)(10 * 96.0 / 72);
+			float px = LabelPixels;
 			Assert.Equal(new SharpDX.RectangleF(0, 240 + 2, 3 * px, px), rendered[1].Rect);
 			Assert.Equal(SharpDX.DirectWrite.FontWeight.Normal, rendered[1].Format.FontWeight);
 		}
