@@ -29,7 +29,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 		private bool	bMarketTimesUpdated;
 		private bool	bTimeDrawn;
 		private bool	bInitialTimeSet;
-		private bool	dDataLoaded = false;
+		private bool	bDataLoaded = false;
 		private double	dOpenPrice;
 		private DateTime	expiry = new DateTime(2019, 3, 21, 0, 0, 0);
 		private DateTime tExpiry;
@@ -58,25 +58,25 @@ namespace NinjaTrader.NinjaScript.Indicators
 			else if (State == State.Configure)
 				{
 					bMarketTimesUpdated = false;
-					dDataLoaded = false;
+					bDataLoaded = false;
 				}
 				else if (State == State.DataLoaded)
 				{
-					dDataLoaded = true;
+					bDataLoaded = true;
 				}
 		}
 
 
 		protected override void OnBarUpdate()
 		{
-			FibanacciLogic();                    	
+			DrawTimeBand();                    	
 		}
 
 		/// <summary>
 		/// Draws the band between the start and end times, anchored at the opening price of the bar
 		/// at the start time.
 		/// </summary>
-		public void FibanacciLogic()
+		public void DrawTimeBand()
 		{
 			if ( Bars.IsLastBarOfSession ) {
 				
@@ -91,7 +91,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 				setMarketOpenCloseTimes();
 			}
 			// Drawing is skipped until State.DataLoaded has been reached.
-			if ( dDataLoaded ) {
+			if ( bDataLoaded ) {
 				//Draw Chart Line
 				if ( Time[0] >= dMarketOpen && Time[0] <= dMarketClose ) {
 					
@@ -131,21 +131,18 @@ namespace NinjaTrader.NinjaScript.Indicators
 			double iMarketOpen = 0;
 			double iMarketClose = 0;
 			
-			DateTime dTime;
 			DateTime dDay = Time[0].Date;
 			if ( dMarketOpen.TimeOfDay > dMarketClose.TimeOfDay && Time[0].TimeOfDay <= dMarketClose.TimeOfDay )
 				dDay = dDay.AddDays(-1);
 			
 			//Market Open
-			dTime = new DateTime (dDay.Year, dDay.Month, dDay.Day,
+			dMarketOpen = new DateTime (dDay.Year, dDay.Month, dDay.Day,
 			                            dMarketOpen.Hour, dMarketOpen.Minute, dMarketOpen.Second);
-			dMarketOpen = dTime;
 			
 			iMarketOpen = dMarketOpen.ToOADate();
 				
-			dTime = new DateTime (dDay.Year, dDay.Month, dDay.Day,
+			dMarketClose = new DateTime (dDay.Year, dDay.Month, dDay.Day,
 			                           dMarketClose.Hour, dMarketClose.Minute, dMarketClose.Second);
-			dMarketClose = dTime;
 			
 			iMarketClose = dMarketClose.ToOADate();
 			
