@@ -71,7 +71,7 @@ namespace NinjaTrader.NinjaScript.Indicators
                         { R = color.R, G = color.G, B = color.B, A = Opacity };
                     using (var background = new SharpDX.Direct2D1.SolidColorBrush(RenderTarget, Direct2DColor))
 
-                    using (SharpDX.Direct2D1.Brush _backgroundBrush = line.Stroke.Brush.ToDxBrush(RenderTarget))
+                    using (SharpDX.Direct2D1.Brush textBrush = line.Stroke.Brush.ToDxBrush(RenderTarget))
                     using (SharpDX.DirectWrite.Factory dwFactory = new SharpDX.DirectWrite.Factory(SharpDX.DirectWrite.FactoryType.Shared))
 
                     using (SharpDX.DirectWrite.TextFormat dwTextFormat = new SharpDX.DirectWrite.TextFormat(
@@ -116,7 +116,7 @@ namespace NinjaTrader.NinjaScript.Indicators
                             // Background first, then text, so the box sits behind the label and
                             // masks the line under it.
                             RenderTarget.FillRectangle(new SharpDX.RectangleF(x, y, textLayout.Metrics.Width, textLayout.Metrics.Height), background);
-                            RenderTarget.DrawText(val, dwTextFormat, new SharpDX.RectangleF(x, y, textLayout.Metrics.Width, textLayout.Metrics.Height), _backgroundBrush);
+                            RenderTarget.DrawText(val, dwTextFormat, new SharpDX.RectangleF(x, y, textLayout.Metrics.Width, textLayout.Metrics.Height), textBrush);
                         }
                     }
                 }
