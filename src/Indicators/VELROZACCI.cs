@@ -18,7 +18,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 		private Gui.DashStyleHelper eLineStyle;
 		private System.Windows.Media.Brush	pUptrendLineColor		= Brushes.Green;
 		private System.Windows.Media.Brush	pDowntrendLineColor		= Brushes.Red;
-		private PlotStyle eICTPlotStyle 	= PlotStyle.Line;
+		private PlotStyle ePlotStyle 	= PlotStyle.Line;
 		private int nLineWidth = 2;
 
 		protected override void OnStateChange()
@@ -42,7 +42,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 				// Width, style and dash come from the backing fields because they are only known
 				// once the user has configured the indicator.
 				Plots[0].Width	= nLineWidth;
-				Plots[0].PlotStyle	= eICTPlotStyle;
+				Plots[0].PlotStyle	= ePlotStyle;
 				Plots[0].DashStyleHelper = eLineStyle;
 			}
 			else if (State == State.DataLoaded)
@@ -73,7 +73,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 			// When every typical price equals the average, the divisor becomes 1 so the result is
 			// 0 rather than a division by zero. Otherwise, a typical of 105, an average of 100 and
 			// a mean deviation of 2 gives 5 / 0.03, about 166.7.
-			Value[0] = (Typical[0] - avg) / (meanDev.ApproxCompare(0) == 0 ? 1 : 0.015 * (meanDev / Math.Min(Period, CurrentBar + 1)));;
+			Value[0] = (Typical[0] - avg) / (meanDev.ApproxCompare(0) == 0 ? 1 : 0.015 * (meanDev / Math.Min(Period, CurrentBar + 1)));
 			// An unchanged value counts as downtrend.
 			if (Value[0] > Value[1])
 					{
@@ -125,8 +125,8 @@ namespace NinjaTrader.NinjaScript.Indicators
 		[Display(ResourceType = typeof(Custom.Resource), Name = "Plot Style", GroupName = "Trend Parameters", Order = 1)]
 		public PlotStyle PlotStyle
 		{
-			get { return eICTPlotStyle; }
-			set { eICTPlotStyle = value; }
+			get { return ePlotStyle; }
+			set { ePlotStyle = value; }
 		}
 		
 		[Display(ResourceType = typeof(Custom.Resource), Name = "Line Style", GroupName = "Trend Parameters", Order = 2)]
